@@ -1,0 +1,10 @@
+namespace WpfAppabc.Foundation
+{
+    /// <summary>
+    /// One entry of the playlist.
+    /// </summary>
+    public class CustomPlaylistEntry
+    {
+        public string MediaSource { get; set; }
+    }
+}
