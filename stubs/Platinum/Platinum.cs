@@ -34,13 +34,8 @@ namespace Platinum
                 "TransportStatus", "NextAVTransportURI", "NextAVTransportURIMetaData"),
         };
 
-        private readonly string m_FriendlyName;
-        private readonly string m_Uuid;
-
         public MediaRenderer(string friendlyName, string uuid)
         {
-            m_FriendlyName = friendlyName;
-            m_Uuid = uuid;
         }
 
         public event Func<Action, int> OnGetCurrentConnectionInfo;
