@@ -80,7 +80,7 @@ namespace WpfAppabc
         {
             MediaElement mediaElement = App.ViewModel.MediaElement;
             string argumentValueString = action.GetArgumentValueString("DesiredVolume");
-            mediaElement.Volume = int.Parse(argumentValueString);
+            mediaElement.Volume = int.Parse(argumentValueString) / 100d;
             return 0;
         }
 
@@ -96,7 +96,7 @@ namespace WpfAppabc
                 MediaElement media = App.ViewModel.MediaElement;
 
                 string tempUrl = action.GetArgumentValueString("CurrentURI");
-                if (media.IsPaused && string.Equals(m_strUrl, tempUrl))
+                if (string.IsNullOrEmpty(tempUrl) || media.IsPaused && string.Equals(m_strUrl, tempUrl))
                 {
                     media.Play();
                     return 0;
