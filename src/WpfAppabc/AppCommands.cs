@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Windows;
 using Platinum;
 using Unosquare.FFME;
-using WpfAppabc;
 using WpfAppabc.Foundation;
 using MessageBox = System.Windows.MessageBox;
 
@@ -215,7 +214,7 @@ namespace WpfAppabc
                     var mediaElement = App.ViewModel.MediaElement;
                     var newUri = new Uri(url);
                     
-                    if (newUri.ToString().StartsWith(FileInputStream.Scheme, System.StringComparison.OrdinalIgnoreCase))
+                    if (newUri.ToString().StartsWith(FileInputStream.Scheme, StringComparison.OrdinalIgnoreCase))
                         await mediaElement.Open(new FileInputStream(newUri.LocalPath));
                     else
                         await mediaElement.Open(newUri);
@@ -333,7 +332,7 @@ namespace WpfAppabc
                     var item = arg as CustomPlaylistEntry;
 
                     if(item != null 
-                        && Uri.TryCreate(item.MediaSource, System.UriKind.RelativeOrAbsolute, out var itemUri))
+                        && Uri.TryCreate(item.MediaSource, UriKind.RelativeOrAbsolute, out var itemUri))
                     {
                         App.ViewModel.Playlist.Entries.RemoveEntryByMediaSource(itemUri);
                         App.ViewModel.Playlist.Entries.SaveEntries();
