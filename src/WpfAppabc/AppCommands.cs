@@ -21,7 +21,7 @@ namespace WpfAppabc
         private readonly WindowStatus PreviousWindowStatus = new WindowStatus();
         public static readonly object objLock = new object();
         private DelegateCommand m_startDlna;
-        private static MediaRenderer cp;
+        private static MediaRenderer m_Renderer;
         private UPnP upnp;
         private bool f_dlna = false;
         private static string m_strUrl;
@@ -46,22 +46,22 @@ namespace WpfAppabc
                                if (!f_dlna)
                                {
                                    upnp = new UPnP();
-                                   cp = new MediaRenderer("Dlna_Media_Player",
+                                   m_Renderer = new MediaRenderer("Dlna_Media_Player",
                                        "e6572b54-f3c7-2d91-2fb5-b757f2537e21");
-                                   cp.OnGetCurrentConnectionInfo += OnGetCurrentConnectionInfo;
-                                   cp.OnGetVolumeDBRange += OnGetCurrentConnectionInfo;
-                                   cp.OnPrevious += OnGetCurrentConnectionInfo;
-                                   cp.OnSetPlayMode += OnGetCurrentConnectionInfo;
-                                   cp.OnNext += OnGetCurrentConnectionInfo;
-                                   cp.OnPause += OnPause;
-                                   cp.OnPlay += OnPlay;
-                                   cp.OnStop += OnStop;
-                                   cp.OnSeek += OnSeek;
-                                   cp.OnSetAVTransportURI += OnPlay;
-                                   cp.OnSetMute += OnSetMute;
-                                   cp.OnSetVolume += OnSetVolume;
-                                   cp.OnSetVolumeDB += OnSetVolumeDB;
-                                   upnp.AddDeviceHost(cp);
+                                   m_Renderer.OnGetCurrentConnectionInfo += OnGetCurrentConnectionInfo;
+                                   m_Renderer.OnGetVolumeDBRange += OnGetCurrentConnectionInfo;
+                                   m_Renderer.OnPrevious += OnGetCurrentConnectionInfo;
+                                   m_Renderer.OnSetPlayMode += OnGetCurrentConnectionInfo;
+                                   m_Renderer.OnNext += OnGetCurrentConnectionInfo;
+                                   m_Renderer.OnPause += OnPause;
+                                   m_Renderer.OnPlay += OnPlay;
+                                   m_Renderer.OnStop += OnStop;
+                                   m_Renderer.OnSeek += OnSeek;
+                                   m_Renderer.OnSetAVTransportURI += OnPlay;
+                                   m_Renderer.OnSetMute += OnSetMute;
+                                   m_Renderer.OnSetVolume += OnSetVolume;
+                                   m_Renderer.OnSetVolumeDB += OnSetVolumeDB;
+                                   upnp.AddDeviceHost(m_Renderer);
                                    upnp.Start();
                                    f_dlna = true;
                                }
@@ -103,13 +103,13 @@ namespace WpfAppabc
 
                 m_strUrl = action.GetArgumentValueString("CurrentURI");
 
-                var t = cp.FindServiceByType("urn:schemas-upnp-org:service:AVTransport:1");
-                t.FindStateVariable("AVTransportURI").ValueString = m_strUrl;
-                t.FindStateVariable("AVTransportURI").ValueString = m_strUrl;
-                t.FindStateVariable("TransportState").ValueString = "PLAYING";
-                t.FindStateVariable("TransportStatus").ValueString = "OK";
-                t.FindStateVariable("NextAVTransportURI").ValueString = "";
-                t.FindStateVariable("NextAVTransportURIMetaData").ValueString = "";
+                var avTransport = m_Renderer.FindServiceByType("urn:schemas-upnp-org:service:AVTransport:1");
+                avTransport.FindStateVariable("AVTransportURI").ValueString = m_strUrl;
+                avTransport.FindStateVariable("AVTransportURI").ValueString = m_strUrl;
+                avTransport.FindStateVariable("TransportState").ValueString = "PLAYING";
+                avTransport.FindStateVariable("TransportStatus").ValueString = "OK";
+                avTransport.FindStateVariable("NextAVTransportURI").ValueString = "";
+                avTransport.FindStateVariable("NextAVTransportURIMetaData").ValueString = "";
 
                 if (m_strUrl != "")
                 {
