@@ -101,10 +101,9 @@ namespace WpfAppabc
                     return 0;
                 }
 
-                m_strUrl = action.GetArgumentValueString("CurrentURI");
+                m_strUrl = tempUrl;
 
                 var avTransport = m_Renderer.FindServiceByType("urn:schemas-upnp-org:service:AVTransport:1");
-                avTransport.FindStateVariable("AVTransportURI").ValueString = m_strUrl;
                 avTransport.FindStateVariable("AVTransportURI").ValueString = m_strUrl;
                 avTransport.FindStateVariable("TransportState").ValueString = "PLAYING";
                 avTransport.FindStateVariable("TransportStatus").ValueString = "OK";
@@ -150,9 +149,8 @@ namespace WpfAppabc
         {
             MediaElement media = App.ViewModel.MediaElement;
             string unit = action.GetArgumentValueString("Unit");
-            string rel_time = "REL_TIME";
             TimeSpan target = TimeSpan.Parse(action.GetArgumentValueString("Target"));
-            if (string.Equals(unit, rel_time))
+            if (string.Equals(unit, "REL_TIME"))
             {
                 media.Seek(target);
             }
