@@ -115,9 +115,7 @@ namespace WpfAppabc
                     var url = new Uri(m_strUrl);
                     log(url);
                     if (MessageBox.Show("新的M3U8 URL 检测到，地址是： " + url + "   是否需要下载, 点击确定开始下载，点击取消开始播放。", "是否下载",
-                            MessageBoxButton.OKCancel)
-                        .ToString()
-                        .Equals("Cancel"))
+                            MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
                     {
                         if (url.ToString().StartsWith(FileInputStream.Scheme, StringComparison.OrdinalIgnoreCase))
                             media.Open(new FileInputStream(url.LocalPath));
