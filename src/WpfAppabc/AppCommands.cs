@@ -124,18 +124,11 @@ namespace WpfAppabc
                     }
                     else
                     {
-                        try
-                        {
-                            ProcessStartInfo startInfo = new ProcessStartInfo();
-                            startInfo.FileName = ConfigurationManager.AppSettings["downloadexe"];
-                            startInfo.Arguments = "\"" + m_strUrl.Replace("\"", "%22") + "\"";
-                            startInfo.WindowStyle = ProcessWindowStyle.Normal;
-                            Process.Start(startInfo);
-                        }
-                        catch (Exception e)
-                        {
-                            throw;
-                        }
+                        ProcessStartInfo startInfo = new ProcessStartInfo();
+                        startInfo.FileName = ConfigurationManager.AppSettings["downloadexe"];
+                        startInfo.Arguments = "\"" + m_strUrl.Replace("\"", "%22") + "\"";
+                        startInfo.WindowStyle = ProcessWindowStyle.Normal;
+                        Process.Start(startInfo);
                     }
                 }
             }
