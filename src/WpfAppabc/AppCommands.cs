@@ -167,7 +167,7 @@ namespace WpfAppabc
                 media.Pause();
             }
 
-            log("OnGetCurrentConnectionInfo: " + action.Description);
+            log("OnPause: " + action.Description);
             return 0;
         }
 
